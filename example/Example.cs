@@ -128,13 +128,12 @@ public static class Example {
 		string[] parts = step.Split (':');
 		string arg = parts.Length > 1 ? parts[1] : "";
 		var bridge = ExternalInterfaceHandler.Instance;
-		var player = Object.FindObjectOfType<RCC_Camera> ().playerCar.parent.gameObject;
 		switch (parts[0]) {
 		case "wait" when float.TryParse (arg, out float seconds): Engine.Run (seconds); break;
 		case "move": UIHandler.Instance.OnMovePedal (arg == "on"); break;
 		case "brake": UIHandler.Instance.OnBrakePedal (arg == "on"); break;
-		case "checkpoint": Enter (player, "CheckPoint" + arg); break;
-		case "finish": Enter (arg == "ai" ? GameObject.Find ("CarAI") : player, "EndPoint"); break;
+		case "checkpoint": Enter (PlayerCar, "CheckPoint" + arg); break;
+		case "finish": Enter (arg == "ai" ? GameObject.Find ("CarAI") : PlayerCar, "EndPoint"); break;
 		case "break": Object.FindObjectOfType<JointBrokenScript> ()?.gameObject.SendMessage ("OnJointBreak", 0f); break;
 		case "resume": UIHandler.Instance.OnResumeButton (); break;
 		case "pause": GameController.Instance.OnPause (); break;
@@ -155,6 +154,13 @@ public static class Example {
 		}
 	}
 
+	/// <summary>
+	/// The car that the camera follows.
+	/// </summary>
+	static GameObject PlayerCar {
+		get { return Object.FindObjectOfType<RCC_Camera> ().playerCar.parent.gameObject; }
+	}
+
 	static void Enter (GameObject car, string pointName) {
 		var point = GameObject.Find (pointName);
 		if (car && point)
@@ -169,7 +175,7 @@ public static class Example {
 		var joint = Object.FindObjectOfType<CharacterJoint> ();
 		var ui = UIHandler.Instance;
 		return string.Format ("t={0:F2} state={1} player={2} aiMaxSpeed={3} joint={4} panel={5} unlocked={6} flyingCar={7} endCamera={8} signIn={9}",
-			Time.time, StaticVariables.mGameState, Object.FindObjectOfType<RCC_Camera> ().playerCar.parent.position,
+			Time.time, StaticVariables.mGameState, PlayerCar.transform.position,
 			ai ? ai.GetComponent<RCC_AICarController> ().maximumSpeed.ToString ("F2") : "hidden",
 			joint ? joint.breakForce + "/" + joint.breakTorque : "hidden",
 			ui.obj_LevelCompletePanel.activeSelf ? "complete" : ui.obj_LevelFailPanel.activeSelf ? "failed" : "none",

@@ -60,7 +60,6 @@ public class MyAdsManager : MonoBehaviour {
 public class AdsManager : MonoBehaviour {
 	public static AdsManager Instance;
 
-	[System.Serializable]
 	public class Product {
 		public string id;
 	}

@@ -96,12 +96,12 @@ public class GameTests {
 		Example.Play ("finish");
 		Assert.Equal (eGAMESTATE.None, StaticVariables.mGameState);
 		Assert.Null (Object.FindObjectOfType<CarController> ());
-		Assert.True (Object.FindObjectOfType<FlyingCarsScript> ());
 		Assert.True (GameController.Instance.obj_EndCamera.activeSelf);
 		Assert.True (UIHandler.Instance.obj_LevelCompletePanel.activeSelf);
 		Assert.Equal (4, StaticVariables.iUnlockedLevels);
 		Assert.Equal (1, Lines ("MyAdsManager.LevelCompAd(3)"));
 		Example.Play ("wait:0.5");
+		Assert.Equal (1, Object.FindObjectOfType<FlyingCarsScript> ().Player.GetInteger ("StateValue"));
 		Assert.Equal (3, Object.FindObjectsOfType (typeof (Transform)).Cast<Transform> ().Count (t => t.gameObject.name == "FireWorks(Clone)"));
 		Example.Play ("wait:2");
 		Assert.Null (GameObject.Find ("FireWorks(Clone)"));
@@ -120,7 +120,7 @@ public class GameTests {
 	public void ABrokenChainFailsTheLevelOnce () {
 		Run (3, 1, "break");
 		Assert.True (UIHandler.Instance.obj_LevelFailPanel.activeSelf);
-		Assert.All (new[] { Car (false), Car (true) }, car => Assert.Equal ((true, false), (car.obj_FireEffects.activeSelf, car.GetComponent<RCC_CarControllerV3> ().canControl)));
+		Assert.All (new[] { Car (false), Car (true) }, car => Assert.Equal ((true, false), (car.obj_FireEffects.activeInHierarchy, car.GetComponent<RCC_CarControllerV3> ().canControl)));
 		Example.Play ("wait:1.9");
 		Assert.Equal (0, Lines ("LevelFail"));
 		Example.Play ("wait:0.2");

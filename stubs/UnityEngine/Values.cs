@@ -24,9 +24,6 @@ namespace UnityEngine {
 	/// </summary>
 	public struct Quaternion {
 		public Vector3 eulerAngles;
-
-		public static Quaternion identity { get { return new Quaternion (); } }
-		public static Quaternion Euler (float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3 (x, y, z) }; }
 	}
 
 	public enum Space { World, Self }
@@ -92,6 +89,9 @@ namespace UnityEngine {
 		public float breakTorque = float.PositiveInfinity;
 	}
 
+	/// <summary>
+	/// Its values are copied on each write, so that an instantiated copy never shares them with its original.
+	/// </summary>
 	public class Animator : Component {
 		Dictionary<string, int> m_integers;
 
