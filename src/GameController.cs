@@ -87,10 +87,11 @@ public class GameController : MonoBehaviour {
 
 
 
-		// This move is written into the resume point's own transform, so each resume on the same
-		// point adds to the height.
+		// The resume point is raised only while the car spawns there, so every resume on it spawns at the same height.
+		Vector3 _resumePos = _resumePt.position;
 		_resumePt.position = new Vector3 (_resumePt.position.x,_resumePt.position.y + _PosMod,_resumePt.position.z);
 		SetCarData (_resumePt);
+		_resumePt.position = _resumePos;
 		Invoke ("SetJointAfterDelay", 0.1f);
 		Destroy (_CarToBeDestroy);
 		Destroy (_AICarScript);

@@ -134,12 +134,13 @@ public class GameTests {
 	[Theory]
 	[InlineData (1, "checkpoint:1 checkpoint:2 break resume wait:0.5", "CheckPoint2", 0.25f, 20)]
 	[InlineData (4, "break resume wait:0.5", "StartPoint", 0.65f, 0)]
+	[InlineData (1, "checkpoint:1 break resume wait:0.5 break resume wait:0.5", "CheckPoint1", 0.25f, 10)]
 	public void ResumeRebuildsTheCarAtTheLastCheckPoint (int car, string steps, string point, float raise, int wayPoint) {
 		Run (3, car, steps.Split (' '));
 		Assert.Equal (eGAMESTATE.GamePlay, StaticVariables.mGameState);
 		Assert.False (UIHandler.Instance.obj_LevelFailPanel.activeSelf);
 		Vector3 position = Car (false).transform.position;
-		Assert.Equal (GameObject.Find (point).transform.position, position);
+		Assert.Equal (GameObject.Find (point).transform.position + new Vector3 (0, raise, 0), position);
 		Assert.Equal (raise, position.y, 3);
 		Assert.Equal (wayPoint, Car (true).GetComponent<RCC_AICarController> ().currentWaypoint);
 	}
