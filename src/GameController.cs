@@ -8,7 +8,7 @@ public class GameController : MonoBehaviour {
 
 	public GameObject obj_EndCamera;
 
-	private CharacterJoint[] _joinstInGame;
+	private CharacterJoint[] _jointsInGame;
 	private GameObject _EnabledCar;
 	private RCC_Camera _scrCamera;
 	private int wayPointCount =0;
@@ -43,7 +43,7 @@ public class GameController : MonoBehaviour {
 		_scrCamera = GameObject.FindObjectOfType<RCC_Camera> ();
 		_scrCamera.playerCar = _EnabledCar.GetComponentInChildren<CameraRotationScripts>().transform;
 
-		_joinstInGame = _EnabledCar.GetComponentsInChildren<CharacterJoint> ();
+		_jointsInGame = _EnabledCar.GetComponentsInChildren<CharacterJoint> ();
 
 	}
 
@@ -57,7 +57,7 @@ public class GameController : MonoBehaviour {
 	/// Example: car 3 gives force 210000 and torque 201000.
 	/// </summary>
 	void SetJointAfterDelay(){
-		foreach (CharacterJoint _cJoint in _joinstInGame) {
+		foreach (CharacterJoint _cJoint in _jointsInGame) {
 			_cJoint.breakForce = 200000 + (StaticVariables.iSelectedCar - 1) * 5000;
 			_cJoint.breakTorque = 200000 + (StaticVariables.iSelectedCar - 1) * 500;
 		}
