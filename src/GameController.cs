@@ -11,7 +11,7 @@ public class GameController : MonoBehaviour {
 	private CharacterJoint[] _jointsInGame;
 	private GameObject _EnabledCar;
 	private RCC_Camera _scrCamera;
-	private int wayPointCount =0;
+	private int _wayPointNo =0;
 	private Transform _resumePt;
 
 	void OnEnable(){
@@ -75,9 +75,9 @@ public class GameController : MonoBehaviour {
 	void ResumeAfterDelay(){
 		var _CarToBeDestroy = _EnabledCar;
 
-		var _AICarScript = GameObject.Find ("CarAI");
-		wayPointCount = _AICarScript.GetComponent<RCC_AICarController> ().currentWaypoint;
-		wayPointCount = _resumePt.GetComponent<WayPointReference>()._wayPointNo;
+		var _AICar = GameObject.Find ("CarAI");
+		_wayPointNo = _AICar.GetComponent<RCC_AICarController> ().currentWaypoint;
+		_wayPointNo = _resumePt.GetComponent<WayPointReference>()._wayPointNo;
 		
 		// Spawns slightly higher, 0.65 for car 4, so the new car does not land inside the ground.
 		float _PosMod = 0.25f;
@@ -94,7 +94,7 @@ public class GameController : MonoBehaviour {
 		_resumePt.position = _resumePos;
 		Invoke ("SetJointAfterDelay", 0.1f);
 		Destroy (_CarToBeDestroy);
-		Destroy (_AICarScript);
+		Destroy (_AICar);
 
 		StaticVariables.mGameState = eGAMESTATE.GamePlay;
 
@@ -104,7 +104,7 @@ public class GameController : MonoBehaviour {
 
 	void SetPoint() {
 		var _AICarScript = GameObject.Find ("CarAI").GetComponent<RCC_AICarController> ();
-		_AICarScript.SetCurrentWayPoint (wayPointCount);
+		_AICarScript.SetCurrentWayPoint (_wayPointNo);
 	}
 
 	public void ShowLevelFail(){
