@@ -60,7 +60,7 @@ public class CarController : MonoBehaviour
 
 		if (StaticVariables.iSelectedLevel <= 2) {
 			_AICarScript.maximumSpeed = _fCarSpeed;
-			_AICarScript.inBrakeZone = StaticVariables.b_IsBreak;
+			_AICarScript.inBrakeZone = StaticVariables.b_IsBrake;
 
 			// When the move flag drops, speed eases toward zero each frame; when it is set, speed
 			// jumps to at least 12.

@@ -73,7 +73,7 @@ public static class StaticVariables
 	public static int iCoin_Shop5 = 110500;
 
 	public static bool b_IsMove = false;
-	public static bool b_IsBreak = false;
+	public static bool b_IsBrake = false;
 
 	/// <summary>
 	/// Level numbers in each group; together they cover levels 1 to 15 once each.

@@ -64,6 +64,6 @@ public class UIHandler : MonoBehaviour {
 	/// The brake pedal: the AI car of levels 1 and 2 brakes while it is held.
 	/// </summary>
 	public void OnBrakePedal(bool _isHeld){
-		StaticVariables.b_IsBreak = _isHeld;
+		StaticVariables.b_IsBrake = _isHeld;
 	}
 }

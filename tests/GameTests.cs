@@ -15,7 +15,7 @@ public class GameTests {
 
 	public GameTests () {
 		PlayerPrefs.DeleteAll ();
-		StaticVariables.b_IsMove = StaticVariables.b_IsBreak = false;
+		StaticVariables.b_IsMove = StaticVariables.b_IsBrake = false;
 		System.Console.SetOut (m_output);
 	}
 
