@@ -12,7 +12,7 @@ public class EndPointScript : MonoBehaviour {
 	/// </summary>
 	public IEnumerator waitforblast(){
 		foreach (Transform t in blastobj) {
-			var blast=Instantiate(_FireWorksPrefab,t.gameObject.transform.position,t.gameObject.transform.rotation);
+			var blast=Instantiate(_FireWorksPrefab,t.position,t.rotation);
 			Destroy(blast,2.0f);
 			yield return new WaitForSeconds(0.1f);
 		}

@@ -37,7 +37,7 @@ public class GameController : MonoBehaviour {
 
 	void SetCarData(Transform _posObj){
 		// iSelectedCar starts at 1, so car 1 uses index 0 of _cars.
-		_EnabledCar = Instantiate (_cars[StaticVariables.iSelectedCar - 1],_posObj.position,_posObj.rotation) as GameObject;
+		_EnabledCar = Instantiate (_cars[StaticVariables.iSelectedCar - 1],_posObj.position,_posObj.rotation);
 		_EnabledCar.SetActive (true);
 
 		_scrCamera = GameObject.FindObjectOfType<RCC_Camera> ();
@@ -164,7 +164,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	void StartCarFlying(){
-		GameObject _EndCar = Instantiate (_FlyingCars [StaticVariables.iSelectedCar - 1],LevelManager.Instance._EndCarPos.position,LevelManager.Instance._EndCarPos.rotation) as GameObject;
+		GameObject _EndCar = Instantiate (_FlyingCars [StaticVariables.iSelectedCar - 1],LevelManager.Instance._EndCarPos.position,LevelManager.Instance._EndCarPos.rotation);
 		_EndCar.SetActive (true);
 
 		obj_EndCamera.SetActive (true);
