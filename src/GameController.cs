@@ -87,7 +87,8 @@ public class GameController : MonoBehaviour {
 
 
 
-		// The resume point is raised only while the car spawns there, so every resume on it spawns at the same height.
+		// The resume point is raised only while the car spawns there, so every resume on it spawns at
+		// the same height.
 		Vector3 _resumePos = _resumePt.position;
 		_resumePt.position = new Vector3 (_resumePt.position.x,_resumePt.position.y + _PosMod,_resumePt.position.z);
 		SetCarData (_resumePt);
